@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Subscribes only in OnDisable and never unsubscribes, so each disable adds another handler.
+/// </summary>
+public class MiniMapManager : MonoBehaviour {
+
+	void OnEnable () {
+		
+	}
+
+	void OnDisable()
+	{
+		EventManager.MiniMapTargetEvent+=setTarget;
+	}
+
+	void setTarget(GameObject vehicle)
+	{
+		// Expects a child named "VMapPoint" with at least one child, otherwise this throws.
+		vehicle.transform.Find ("VMapPoint").transform.GetChild (0).gameObject.SetActive (true);
+	}
+}
