@@ -123,6 +123,14 @@ public class EnemyAi : MonoBehaviour {
 			}
 		}
 	}
+	/// <summary>
+	/// 0.1 s into the death the guard stops while the death animation plays.
+	/// </summary>
+	void DeathAnim()
+	{
+		agent.isStopped = true;
+		enabled = false;
+	}
 	void OnTriggerEnter(Collider other)
 	{
 		Debug.Log ("enemy ai trigger : " + other.gameObject.name);

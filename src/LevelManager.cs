@@ -15,9 +15,8 @@ public class LevelManager : MonoBehaviour {
 	{
 		instance = this;
 
-		// Range with int max is exclusive, so childCount-1 never picks the last spawn point; with
-		// one child it always picks index 0.
-		rand = Random.Range (0,playerPositions.transform.childCount-1);
+		// Range with int max is exclusive, so every spawn point can be picked.
+		rand = Random.Range (0,playerPositions.transform.childCount);
 		Player.transform.position = playerPositions.transform.GetChild (rand).transform.position;
 		Player.transform.rotation = playerPositions.transform.GetChild (rand).transform.rotation;
 	}
@@ -45,9 +44,11 @@ public class LevelManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Time.timeScale = 1;
-		// levelTasks is static and would keep the last level's count across reloads without this
+		// These are static and would keep the last level's state across reloads without this
 		// reset.
 		levelTasks = 0;
+		Constants.levelComplete = false;
+		AICharacterControl._humanCount = 0;
 
 		levelNumber = PlayerPrefs.GetInt ("mode" + PlayerPrefs.GetInt ("Modes") + "levelno");
 		Debug.Log ("Level Num : " + PlayerPrefs.GetInt ("mode" + PlayerPrefs.GetInt ("Modes") + "levelno"));

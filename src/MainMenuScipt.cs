@@ -40,6 +40,10 @@ public class MainMenuScipt : MonoBehaviour
         // Must run after the defaults above, or GetInt on a missing key would return 0 and show
         // automatic with no key written.
         DefaultSet();
+        if (!isSplashShown)
+        {
+            StartCoroutine(splashdisable());
+        }
     }
 
     void Update()

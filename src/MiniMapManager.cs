@@ -1,17 +1,14 @@
 using UnityEngine;
 
-/// <summary>
-/// Subscribes only in OnDisable and never unsubscribes, so each disable adds another handler.
-/// </summary>
 public class MiniMapManager : MonoBehaviour {
 
 	void OnEnable () {
-		
+		EventManager.MiniMapTargetEvent+=setTarget;
 	}
 
 	void OnDisable()
 	{
-		EventManager.MiniMapTargetEvent+=setTarget;
+		EventManager.MiniMapTargetEvent-=setTarget;
 	}
 
 	void setTarget(GameObject vehicle)
