@@ -30,7 +30,7 @@ public abstract class GameTest
         return text;
     }
 
-    protected int Count(string line) => Regex.Matches(Printed(), Regex.Escape(line)).Count;
+    protected static int Count(string log, string line) => Regex.Matches(log, Regex.Escape(line)).Count;
 
     protected static GameObject Obj(string name) => Game.Find(name);
     protected static T Get<T>(string name) => Game.Find(name).GetComponent<T>();
