@@ -54,9 +54,6 @@ namespace UnityEngine
         public static void Load(int index)
         {
             foreach (var obj in Objects.Where(o => o.transform.parent == null).ToList()) Kill(obj);
-            invokes.Clear();
-            routines.Clear();
-            destroys.Clear();
             Scene = index;
             building = true;
             Scenes[index]();
