@@ -9,6 +9,8 @@ public class LevelTests : GameTest
     static (int, int, int) Progress() =>
         (PlayerPrefs.GetInt("mode1unlocklevelno"), PlayerPrefs.GetInt("mode1levelno"), PlayerPrefs.GetInt("cash"));
 
+    static (bool, bool, bool) Steering() => (Constants.isSteeringWheel, Constants.isSteerButton, Constants.isSteertilt);
+
     [Fact]
     public void CityLevelStartPlacesTheCreatureAndFillsTheTargets()
     {
@@ -48,11 +50,11 @@ public class LevelTests : GameTest
         Assert.True(Get<Animator>("ObjectiveDialoge").GetBool("zoomout") && Active("HowToPlayDialoge"));
         Run(UI + "SwitchSteer 1");
         Assert.False(Active("HowToPlayDialoge"));
-        Assert.Equal((true, false, false), (Constants.isSteeringWheel, Constants.isSteerButton, Constants.isSteertilt));
+        Assert.Equal((true, false, false), Steering());
         Run(UI + "SwitchSteer 2");
-        Assert.Equal((false, true, false), (Constants.isSteeringWheel, Constants.isSteerButton, Constants.isSteertilt));
+        Assert.Equal((false, true, false), Steering());
         Run(UI + "SwitchSteer 3", "wait 1");
-        Assert.Equal((false, false, true), (Constants.isSteeringWheel, Constants.isSteerButton, Constants.isSteertilt));
+        Assert.Equal((false, false, true), Steering());
         Assert.False(Get<Animator>("ObjectiveDialoge").GetBool("zoomout"));
         Run(UI + "ShowObjective");
         Assert.True(Get<Animator>("ObjectiveDialoge").GetBool("zoomin"));

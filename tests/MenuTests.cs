@@ -7,10 +7,12 @@ public class MenuTests : GameTest
     const string Menu = "click MainMenuScipt MainMenuScipt.";
     const string Ads = "click AdsButtoncalling AdsButtoncalling.";
 
+    static (int, int, int) Settings() => (PlayerPrefs.GetInt("traction"), PlayerPrefs.GetInt("sound"), PlayerPrefs.GetInt("music"));
+
     [Fact]
     public void MenuStartWritesDefaultsMirrorsThemAndShowsTheSplashOnce()
     {
-        Assert.Equal((1, 0, 0), (PlayerPrefs.GetInt("traction"), PlayerPrefs.GetInt("sound"), PlayerPrefs.GetInt("music")));
+        Assert.Equal((1, 0, 0), Settings());
         Assert.True(Active("TAuto") && !Active("TManual") && Active("soundOn") && !Active("soundOff") && Active("musicOn") && !Active("musicOff"));
         Assert.True(Get<AudioSource>("backGroundMusicSource").isPlaying);
         Assert.True(Active("splash"));
@@ -41,11 +43,11 @@ public class MenuTests : GameTest
         Run("wait 0.5");
         Assert.False(Active("SettingDialoge"));
         Run(Menu + "SoundBtn", Menu + "MusicBtn", Menu + "TransmissionNext");
-        Assert.Equal((2, 1, 1), (PlayerPrefs.GetInt("traction"), PlayerPrefs.GetInt("sound"), PlayerPrefs.GetInt("music")));
+        Assert.Equal((2, 1, 1), Settings());
         Assert.True(!Active("TAuto") && Active("TManual") && !Active("soundOn") && Active("soundOff") && !Active("musicOn") && Active("musicOff"));
         Assert.False(Get<AudioSource>("backGroundMusicSource").isPlaying || Get<AudioSource>("generalMusicSource").isPlaying);
         Run(Menu + "SoundBtn", Menu + "MusicBtn", Menu + "TransmissionNext");
-        Assert.Equal((1, 0, 0), (PlayerPrefs.GetInt("traction"), PlayerPrefs.GetInt("sound"), PlayerPrefs.GetInt("music")));
+        Assert.Equal((1, 0, 0), Settings());
         Assert.True(Active("TAuto") && Active("soundOn") && Active("musicOn"));
         Assert.True(Get<AudioSource>("backGroundMusicSource").isPlaying && Get<AudioSource>("generalMusicSource").isPlaying);
     }
