@@ -88,14 +88,16 @@ public class Game
 
     static void Show(Transform t, string indent)
     {
-        var parts = t.gameObject.GetComponents<Component>().Select(Describe).Where(s => s != null);
+        var parts = t.gameObject.GetComponents<Component>().Select(Describe).Where(s => !string.IsNullOrEmpty(s));
         Console.WriteLine(indent + t.name + (t.gameObject.activeSelf ? " active" : " inactive") + string.Concat(parts.Select(s => ", " + s)));
         for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), indent + "  ");
     }
 
     static string Describe(Component c) => c switch
     {
-        Transform t => t.position.magnitude > 0 ? "at " + t.position : null,
+        Transform t => string.Join(", ", new[] { t.position.magnitude > 0 ? "at " + t.position : null,
+            (t.localScale - Vector3.one).magnitude > 0 ? "scale " + t.localScale : null }.OfType<string>()),
+        Animation a => a.isPlaying ? "animation playing" : null,
         Text t => "text \"" + t.text + "\"",
         Image i => "fill " + i.fillAmount.ToString("0.###", CultureInfo.InvariantCulture),
         Slider s => "slider " + s.value + " of " + s.maxValue,
