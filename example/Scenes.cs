@@ -22,11 +22,10 @@ public static class Scenes
     static T Add<T>(string name, GameObject parent = null, bool active = true) where T : Component, new() =>
         Obj(name, parent, active).AddComponent<T>();
 
-    static Animator Animate(Component c, float stateLength = 0.5f, int clipCount = 1)
+    static Animator Animate(Component c, float stateLength = 0.5f)
     {
         var anim = c.gameObject.AddComponent<Animator>();
         anim.stateLength = stateLength;
-        anim.clipCount = clipCount;
         return anim;
     }
 
@@ -163,6 +162,7 @@ public static class Scenes
         for (int i = 1; i <= 10; i++) Obj("Level" + i, level.gameObject, false);
         level.Player = Obj("Player");
         level.Player.tag = "Creature";
+        level.Player.layer = 21;
         level.Player.AddComponent<Collider>();
         level.Player.AddComponent<shared>();
         level.playerPositions = Obj("playerPositions");

@@ -604,6 +604,7 @@ public class AdsManager : MonoBehaviour
         {
             bannerView.Hide();
             bannerView.Destroy();
+            bannerView = null;
         }
 
         if (interstitial != null)

@@ -76,9 +76,9 @@ public class EnemyAi : MonoBehaviour {
 				Debug.Log ("firing here ");
 				nextFire = Time.time + fireRate;
 
-				// The fourth argument is the layermask, so it is read as the max distance and no
-				// layer filter is applied; the direction's length of 100 does not limit range.
-				if (Physics.Raycast (firePoint.position, firePoint.transform.TransformDirection (Vector3.forward) * 100, out hit, layermask)) {
+				// No distance limit; the layermask keeps colliders on other layers out of the line of
+				// fire. The direction's length of 100 does not limit range.
+				if (Physics.Raycast (firePoint.position, firePoint.transform.TransformDirection (Vector3.forward) * 100, out hit, Mathf.Infinity, layermask)) {
 
 					Debug.Log ("hit collider : " + hit.collider.tag);
 					if (hit.collider.tag == "Creature" || hit.collider.tag == "Player") {

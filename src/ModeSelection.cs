@@ -53,8 +53,8 @@ public class ModeSelection : MonoBehaviour
 	{
 		EventManager.ClickSoundEvent ();
         loading.SetActive (true);
-		// Two load paths race here: the bar reaching full loads two scenes ahead, while
-		// SceneChange loads one ahead after the animator delay.
+		// Two load paths: the bar reaching full and SceneChange after the animator delay; whichever
+		// ends first loads level selection, one scene ahead.
 		StartCoroutine (loadlevel ());
         GetComponent<Animator>().SetBool("out", true);
         StartCoroutine(SceneChange(1));
@@ -72,7 +72,7 @@ public class ModeSelection : MonoBehaviour
 				StartCoroutine (loadlevel ());
 			} else {
 				StopAllCoroutines ();
-				Application.LoadLevel (Application.loadedLevel + 2);
+				Application.LoadLevel (Application.loadedLevel + 1);
 			}
 
 
@@ -80,9 +80,8 @@ public class ModeSelection : MonoBehaviour
 
     IEnumerator SceneChange(int num)
     {
-        // Length here is the clip count on layer 0, not a duration in seconds, so the wait is a
-        // whole number of seconds.
-        yield return new WaitForSeconds(GetComponent<Animator>().GetCurrentAnimatorClipInfo(0).Length);
+        // Waits for the current animator state's length in seconds.
+        yield return new WaitForSeconds(GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
 		if (num == 1) {
 			Application.LoadLevel (Application.loadedLevel + num);
 		}

@@ -172,10 +172,12 @@ public class UIManager : MonoBehaviour {
 	void ParkingBarProgress (float temp)
 	{
 		value = temp;
+		// Each event replaces the running fill or drain and starts again from the smallest step.
+		CancelInvoke ("SmoothBarFillpos");
+		CancelInvoke ("SmoothBarFillNeg");
+		smooth = 0;
         if (temp>0)
         {
-		    // Each call starts another repeating invoke that is never cancelled, so repeated
-		    // progress events stack fill rates.
 		    InvokeRepeating ("SmoothBarFillpos", 0.1f, 0.1f);
         }
         else
@@ -186,8 +188,8 @@ public class UIManager : MonoBehaviour {
 	}
 	void SmoothBarFillpos()
 	{
-		// smooth grows every tick and is never reset, so each step is bigger than the last:
-		// 0.0001, 0.0002, 0.0003 and so on.
+		// smooth grows every tick from the last progress event, so each step is bigger than the
+		// last: 0.0001, 0.0002, 0.0003 and so on.
 		smooth += 0.0001f;	
         if (parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount <= value)
         {
@@ -196,9 +198,9 @@ public class UIManager : MonoBehaviour {
 		} else {
 			qoruitineActive = false;
 		}
-        // Reaching 0.9 counts as parked: the bar resets and the level completes; as the repeat
-        // keeps running, later refills can complete again.
+        // Reaching 0.9 counts as parked: the fill stops, the bar resets and the level completes.
         if (parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount >= 0.9f) {
+            CancelInvoke ("SmoothBarFillpos");
             parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount = 0;
 			EventManager.GameCompleteEvent ();
 		}
@@ -231,9 +233,8 @@ public class UIManager : MonoBehaviour {
 		} else {
 			Time.timeScale = 1f;
 			ObjectiveDialoge.GetComponent<Animator> ().SetBool ("zoomout", true);
-			// Length is the clip count on layer 0, not seconds, so the reset waits a whole number
-			// of seconds.
-			Invoke ("ResetVeriable", ObjectiveDialoge.GetComponent<Animator> ().GetCurrentAnimatorClipInfo (0).Length);
+			// Resets the flags once the current animator state's length in seconds has passed.
+			Invoke ("ResetVeriable", ObjectiveDialoge.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).length);
 		}
 	}
 

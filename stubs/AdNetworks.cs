@@ -37,14 +37,15 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         readonly string unitId;
-        bool loaded;
+        bool loaded, destroyed;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { unitId = adUnitId; }
 
-        public void LoadAd(AdRequest request) => loaded = unitId != "";
+        /// <summary>A destroyed banner never loads again.</summary>
+        public void LoadAd(AdRequest request) => loaded = unitId != "" && !destroyed;
         public void Show() => Console.WriteLine(loaded ? "AdMob: banner shown" : "AdMob: banner not available");
         public void Hide() => Console.WriteLine("AdMob: banner hidden");
-        public void Destroy() => loaded = false;
+        public void Destroy() => (loaded, destroyed) = (false, true);
     }
 
     public class InterstitialAd

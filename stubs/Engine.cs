@@ -74,7 +74,7 @@ namespace UnityEngine
             foreach (var i in invokes.ToList())
             {
                 if (!i.owner) { invokes.Remove(i); continue; }
-                if (i.due > Time.time) continue;
+                if (i.due > Time.time || !invokes.Contains(i)) continue;
                 if (i.repeat < 0) invokes.Remove(i); else i.due += i.repeat;
                 Call(i.owner, i.method);
             }
@@ -156,6 +156,9 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat) =>
             invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time, repeat = repeat });
+
+        internal static void CancelInvoke(MonoBehaviour owner, string method) =>
+            invokes.RemoveAll(i => i.owner == owner && i.method == method);
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator it) =>
             Advance(new Routine { owner = owner, it = it });

@@ -23,6 +23,7 @@ namespace UnityEngine
         bool active = true;
         internal List<Component> components = new List<Component>();
         public string tag = "Untagged";
+        public int layer;
         public Transform transform;
 
         public GameObject(string name)
@@ -95,6 +96,7 @@ namespace UnityEngine
     {
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.Invoke(this, methodName, time, repeatRate);
+        public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
         public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public static void print(object message) => Debug.Log(message);
@@ -199,6 +201,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Infinity = float.PositiveInfinity;
         public static float Max(float a, float b) => Math.Max(a, b);
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
     }

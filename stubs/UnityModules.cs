@@ -29,19 +29,15 @@ namespace UnityEngine
         public float length;
     }
 
-    public struct AnimatorClipInfo { }
-
     public class Animator : Behaviour
     {
         public Dictionary<string, bool> Bools = new Dictionary<string, bool>();
-        /// <summary>What the scene's controller gives: the current state's length and its clip count.</summary>
+        /// <summary>What the scene's controller gives: the current state's length.</summary>
         public float stateLength;
-        public int clipCount;
 
         public void SetBool(string name, bool value) => Bools[name] = value;
         public bool GetBool(string name) => Bools.TryGetValue(name, out var v) && v;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { length = stateLength };
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) => new AnimatorClipInfo[clipCount];
     }
 
     public class Animation : Behaviour
@@ -74,13 +70,17 @@ namespace UnityEngine
 
     public static class Physics
     {
-        /// <summary>The nearest active collider on the ray, leaving out one that holds the origin.</summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+        /// <summary>
+        /// The nearest active collider on the ray whose object's layer is in layerMask, leaving out
+        /// one that holds the origin.
+        /// </summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default;
             var d = direction.normalized;
             foreach (var c in Engine.Live<Collider>())
             {
+                if ((layerMask & 1 << c.gameObject.layer) == 0) continue;
                 var to = c.transform.position - origin;
                 float along = Vector3.Dot(to, d), off = (to - d * along).magnitude;
                 if (to.magnitude <= c.radius || along < 0 || off > c.radius) continue;

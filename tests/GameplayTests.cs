@@ -10,6 +10,9 @@ public class GameplayTests : GameTest
     {
         Play();
         var health = Get<Image>("DinoHealth");
+        var wall = new GameObject("Wall");
+        wall.AddComponent<Collider>();
+        wall.transform.position = (Obj("Guard").transform.position + Obj("Player").transform.position) * 0.5f;
         Run("enter Guard Player");
         Assert.Equal(0.97f, health.fillAmount, 3);
         Assert.True(Get<Animator>("Guard").GetBool("Attack"));

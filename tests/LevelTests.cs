@@ -217,16 +217,25 @@ public class LevelTests : GameTest
         Raise("ParkingBarActiveEvent", "true");
         Assert.True(Active("Tool1") && Active("EngineOnButton") && Active("parkingBar"));
         var fill = Get<UnityEngine.UI.Image>("parkingFill");
+        int completes = 0;
+        EventManager.GameCompleteEvent += () => completes++;
         Raise("ParkingBarProgressEvent", "0.5");
-        Run("wait 12");
-        Assert.InRange(fill.fillAmount, 0.5f, 0.9f);
+        Raise("ParkingBarProgressEvent", "0.5");
+        Run("wait 5");
+        Assert.InRange(fill.fillAmount, 0.1f, 0.2f);
+        Run("wait 7");
+        Assert.InRange(fill.fillAmount, 0.5f, 0.52f);
         Raise("ParkingBarProgressEvent", "0");
-        Run("wait 4");
+        Run("wait 11");
         Assert.True(fill.fillAmount < 0.01f);
         Assert.False(Active("GameCompleteDialoge"));
         Raise("ParkingBarProgressEvent", "0.95");
         Run("wait 3");
+        Assert.InRange(fill.fillAmount, 0.01f, 0.1f);
+        Run("wait 11");
         Assert.True(Active("GameCompleteDialoge"));
+        Run("click MapController MapController.zoom", "click MapController MapController.Cross", "wait 3");
+        Assert.Equal((1, 0f), (completes, fill.fillAmount));
     }
 
     [Fact]

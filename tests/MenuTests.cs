@@ -151,6 +151,8 @@ public class MenuTests : GameTest
             "An applovin interstitial ad failed to load.\nAn applovin interstitial ad was successfully loaded.", "AdColony: interstitial shown" })
             Assert.Contains(line, log);
         Assert.DoesNotContain("AdMob: interstitial shown", log);
+        Run("click AdsManager AdsManager.InitAllAds");
+        Assert.Contains("AdMob: banner shown", Printed());
     }
 
     [Fact]

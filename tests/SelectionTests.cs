@@ -13,10 +13,10 @@ public class SelectionTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("Modes"));
         Run("click ModeSelection ModeSelection.Jungle");
         Assert.Equal(2, PlayerPrefs.GetInt("Modes"));
-        Run("click ModeSelection ModeSelection.City", "click ModeSelection ModeSelection.Play", "wait 0.5");
+        Run("set ModeSelection Animator.stateLength 4", "click ModeSelection ModeSelection.City", "click ModeSelection ModeSelection.Play", "wait 0.5");
         Assert.Equal(1, PlayerPrefs.GetInt("Modes"));
         Assert.True(Active("loading") && Get<Image>("loadingbar").fillAmount > 0);
-        Run("wait 0.5");
+        Run("wait 3.5");
         Assert.Equal(2, Engine.Scene);
         Run("key escape", "click ModeSelection ModeSelection.Back");
         Assert.Equal(0, Engine.Scene);
