@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class Generic_UI_Controllers : MonoBehaviour {
-	bool temp;
+	bool isToolControls;
 	bool exitad;
 	bool isDone;
 	void Start()
@@ -124,8 +124,8 @@ public class Generic_UI_Controllers : MonoBehaviour {
 	public void SwitchControls()
 	{
 
-		temp = !temp;
-		EventManager.SwitchToolControlsEvent.Invoke (temp);
+		isToolControls = !isToolControls;
+		EventManager.SwitchToolControlsEvent.Invoke (isToolControls);
 	}
 	public void SwitchSteer(int index)
 	{

@@ -20,7 +20,7 @@ public class UIManager : MonoBehaviour {
 
 	float smooth;
 	float value;
-	bool qoruitineActive, qoruitineActive1;
+	bool isFilling, isDraining;
 
     public GameObject soundOn, soundOff, musicOn, musicOff,SettingDialoge;
 
@@ -140,9 +140,9 @@ public class UIManager : MonoBehaviour {
         helpScreen.SetActive(isActive);
     }
 
-	void SwitchVehicleCoontrols (bool temp)
+	void SwitchVehicleCoontrols (bool isToolControls)
 	{
-		if (temp) {
+		if (isToolControls) {
             // The help screen shows only on the first switch to tool controls during this UI's
             // lifetime.
             if (!helpScreenDone)
@@ -164,25 +164,25 @@ public class UIManager : MonoBehaviour {
 		VehicleToolControls.transform.GetChild (index).gameObject.SetActive (true);
 	}
 
-	void ActiveParkingbar (bool temp)
+	void ActiveParkingbar (bool isActive)
 	{
-		parkingBar.SetActive (temp);
+		parkingBar.SetActive (isActive);
 	}
 
-	void ParkingBarProgress (float temp)
+	void ParkingBarProgress (float progress)
 	{
-		value = temp;
+		value = progress;
 		// Each event replaces the running fill or drain and starts again from the smallest step.
 		CancelInvoke ("SmoothBarFillpos");
 		CancelInvoke ("SmoothBarFillNeg");
 		smooth = 0;
-        if (temp>0)
+        if (progress>0)
         {
 		    InvokeRepeating ("SmoothBarFillpos", 0.1f, 0.1f);
         }
         else
         {
-            value = temp;
+            value = progress;
             InvokeRepeating("SmoothBarFillNeg", 0.1f, 0.1f);
         }
 	}
@@ -193,10 +193,10 @@ public class UIManager : MonoBehaviour {
 		smooth += 0.0001f;	
         if (parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount <= value)
         {
-            qoruitineActive = true;
+            isFilling = true;
             parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount += smooth;
 		} else {
-			qoruitineActive = false;
+			isFilling = false;
 		}
         // Reaching 0.9 counts as parked: the fill stops, the bar resets and the level completes.
         if (parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount >= 0.9f) {
@@ -212,16 +212,16 @@ public class UIManager : MonoBehaviour {
         // Stops shrinking below 0.01 so the bar does not go negative.
         if (parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount >= value && parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount >= 0.01f)
         {
-            qoruitineActive1 = true;
+            isDraining = true;
             parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount -= smooth;
 		} else {
-			qoruitineActive1 = false;
+			isDraining = false;
 		}
 	}
 
-	void SetEngineStartButtons (bool temp)
+	void SetEngineStartButtons (bool isActive)
 	{
-		EngineOnButton.SetActive (temp);
+		EngineOnButton.SetActive (isActive);
 	}
 
 	void SetObjectDialoge (bool isActive, String text)
