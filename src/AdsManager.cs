@@ -413,7 +413,7 @@ public class AdsManager : MonoBehaviour
 
     void didFailToLoadInterstitial(CBLocation location, CBImpressionError error)
     {
-        Debug.Log(string.Format("didFailToLoadInterstitial: {0} at location {1}", error, location)); ;
+        Debug.Log(string.Format("didFailToLoadInterstitial: {0} at location {1}", error, location));
         // On failure this falls back to AdMob. If nothing is loaded there, AdMob falls back to
         // AppLovin in turn.
         ShowInterstitial();
